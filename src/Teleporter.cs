@@ -93,6 +93,6 @@ public class Teleporter : Prop {
 		int dx = int.Parse(reader.GetAttribute("destination_x"));
 		int dy = int.Parse(reader.GetAttribute("destination_y"));
 
-		this.destination = Utils.GetTileAt(dx, dy);
+		this.destination = (Walkable)Utils.GetTileAt(dx, dy);
 	}
 }

@@ -1,0 +1,10 @@
+using Xunit;
+
+public class SmokeTest
+{
+    [Fact]
+    public void MenuOpens()
+    {
+        Assert.Contains("[Play]", new Host().Screen());
+    }
+}
