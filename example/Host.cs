@@ -58,10 +58,10 @@ public class Host
                 said = Click(command.Trim().Substring(5).Trim());
                 break;
             case "tap":
-                Frames(1f / FramesPerSecond, true, Towards(words[1]));
-                break;
             case "hold":
-                Frames(float.Parse(words[2], CultureInfo.InvariantCulture), true, Towards(words[1]));
+                // Pressed for a frame or the given time, then released where it was pressed
+                Frames(words[0] == "tap" ? 1f / FramesPerSecond : float.Parse(words[2], CultureInfo.InvariantCulture), true, Towards(words[1]));
+                Frames(1f / FramesPerSecond, false, Towards(words[1]));
                 break;
             case "swipe":
                 for (int i = 0; i <= 10; i++)

@@ -29,11 +29,15 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Forgets every object, scene, asset, pref file and input: a fresh start for a host.
+        /// Destroys every object and forgets the scenes, assets, read prefs and input: a fresh
+        /// start for a host.
         /// </summary>
         public static void Reset()
         {
-            objects.Clear();
+            foreach (GameObject go in objects.ToArray())
+            {
+                DestroyNow(go);
+            }
             toDestroy.Clear();
             coroutines.Clear();
             building = 0;
