@@ -135,7 +135,7 @@ public class Host
     /// <summary>
     /// Clicks the active, interactable button whose name or one of whose child texts reads text.
     /// </summary>
-    static string Click(string text)
+    public static string Click(string text)
     {
         foreach (GameObject go in Active())
         {

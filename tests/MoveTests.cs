@@ -25,7 +25,7 @@ public class MoveTests
     }
 
     [Fact]
-    public void AHeldTapStopsAtAPitWhereAFreshTapFallsIn()
+    public void AHeldTapStopsAtAPitWhereAFreshTapFallsInAndTheGameOverPanelRestartsWithFullHealth()
     {
         Play play = new Play(Play.Level("#######\n#...O.#\n#######")).Start();
         play.Run("hold right 2");
@@ -35,6 +35,9 @@ public class MoveTests
         play.Run("tap right");
         Assert.True(Play.Player.isDead());
         Assert.Contains("(heart_empty)\n(heart_empty)\n(heart_empty)\n[Pause]\n[Restart]\n[Menu]\n[Exit]", play.Screen);
+
+        play.Run("click Restart", "wait 1", "click Tap to start...");
+        Assert.Equal((1, 3), (Play.Player.X, Play.Player.health.Current));
     }
 
     [Fact]
