@@ -205,6 +205,7 @@ public class GameManager : MonoBehaviour
         }
 
         UIManager.Instance.HideGameOverPanel();
+        UIManager.Instance.HidePausePanel();
         UIManager.Instance.HPBar.UpdateHP();
     }
 

@@ -56,6 +56,8 @@ public class MoveTests
         play.Run("click Pause", "click Restart", "wait 1", "click Tap to start...");
         Assert.Equal((1, 2), (Play.Player.X, Play.Player.health.Current));
         Assert.NotNull(Play.Find<Tick>());
+        play.Run("tap right");
+        Assert.Equal(2, Play.Player.X);
 
         play.Run("click Pause", "click Menu");
         Assert.StartsWith("== main ==", play.Screen);
