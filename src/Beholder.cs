@@ -120,10 +120,6 @@ public class Beholder : Enemy
         {
             p = new AnimParticle(this, l_beam, tiles[i].transform.position, Utils.GetAnimationRotation(facing), lastAnim);
             AnimationManager.EnqueueAnimation(this, p);
-            if (tiles[i].gameObject.transform.position == GameManager.Instance.Player.transform.position)
-            {
-                GameManager.Instance.Player.Damage_Anim(1, GameManager.Instance.Player);
-            }
         }
     }
 

@@ -7,7 +7,8 @@ public class SignPanel : MonoBehaviour {
 
 	public void SetInfo(string title, string text) {
 		this.Title.text = title;
-		// Turns the two-character sequence backslash n in level text into a real line break.
-		this.Text.text = text.Replace("\\n", "\n");
+		// Turns the two-character sequence backslash n in level text into a real line break; a sign
+		// with no text shows none.
+		this.Text.text = text?.Replace("\\n", "\n");
 	}
 }
