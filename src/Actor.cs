@@ -121,7 +121,7 @@ public abstract class Actor : MonoBehaviour
     public void Snap()
     {
         // The Vector2 conversion also sets z to 0, e.g. (2.6, -1.4, 5) becomes (3, -1, 0).
-        transform.position = (Vector2)new Vector2(Mathf.RoundToInt(transform.position.x), Mathf.RoundToInt(transform.position.y));
+        transform.position = new Vector2(Mathf.RoundToInt(transform.position.x), Mathf.RoundToInt(transform.position.y));
     }
 
     public virtual void LoadFromXml(ref XmlReader reader)
@@ -131,7 +131,7 @@ public abstract class Actor : MonoBehaviour
         int x = int.Parse(reader.GetAttribute("X"));
         int y = int.Parse(reader.GetAttribute("Y"));
         transform.position = new Vector2(x, y);
-        SetPosition(Mathf.RoundToInt((transform.position).x), Mathf.RoundToInt((transform.position).y));
+        SetPosition(Mathf.RoundToInt(transform.position.x), Mathf.RoundToInt(transform.position.y));
         string forScore = reader.GetAttribute("forScore");
         if (forScore != null)
         {

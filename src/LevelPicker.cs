@@ -47,22 +47,19 @@ public class LevelPicker : MonoBehaviour {
 		clearLevelGrid();
 
 		for (int i = 0; i < lvls.Count; ++i) {
-			// Copies the loop index for each button.
-			int j = (i);
-
 			BigLevelButton bigBtn = Instantiate(BigButtonPrefab);
 			bigBtn.manager = manager;
-			bigBtn.lvlNum = j;
+			bigBtn.lvlNum = i;
 			bigBtn.transform.SetParent(ScrollContent.transform, false);
 			bigBtn.SetupSprite();
 
 			// Levels up to and including the stored last level are playable; for example, a last
 			// level of 2 unlocks buttons 1 to 3.
-			bool unlocked = j <= lastSeen;
+			bool unlocked = i <= lastSeen;
 			if (unlocked)
 			{
 				Debug.Log("seen: " + unlocked);
-				bigBtn.Title.text = lvls[j].Name;
+				bigBtn.Title.text = lvls[i].Name;
 				bigBtn.btn.interactable = true;
 			}
 			else {
@@ -75,9 +72,9 @@ public class LevelPicker : MonoBehaviour {
 			}
 
 			// The displayed number is one-based while lvlNum and the score key stay zero-based.
-			bigBtn.Number.text = (j+1).ToString();
+			bigBtn.Number.text = (i+1).ToString();
 			// A level with no stored score gets -1, which hides its points.
-			bigBtn.SetupPoints(PlayerPrefs.GetInt(GameManager.SCORE_PREF + j, -1));
+			bigBtn.SetupPoints(PlayerPrefs.GetInt(GameManager.SCORE_PREF + i, -1));
 		}
 	}
 }

@@ -140,7 +140,7 @@ public abstract class Mover : Actor
             // before SetPosition.
             if (actuallyMove)
             {
-                AnimationManager.EnqueueAnimation(c, new AnimMove(c, new Vector3((float)targetX, (float)targetY, 0f), ANIM_MOV_SPD, attackMove));
+                AnimationManager.EnqueueAnimation(c, new AnimMove(c, new Vector3(targetX, targetY, 0f), ANIM_MOV_SPD, attackMove));
                 if (c is Creature)
                 {
                     ((Walkable)c.Tile).Creature = null;
@@ -166,7 +166,7 @@ public abstract class Mover : Actor
                 AnimMove knockAnim = new AnimMove(c, middleKnock, ANIM_ATK_SPD, attackMove);
                 AnimationManager.EnqueueAnimation(this, knockAnim);
                 c.Damage_Anim(DamageAmount, c);
-                AnimationManager.EnqueueAnimation(c, new AnimMove(c, new Vector3((float)c.X, (float)c.Y, 0f), ANIM_ATK_SPD, knockAnim));
+                AnimationManager.EnqueueAnimation(c, new AnimMove(c, new Vector3(c.X, c.Y, 0f), ANIM_ATK_SPD, knockAnim));
 
                 isDead = (c is Creature) && ((Creature)c).isDead();
             }
@@ -220,7 +220,7 @@ public abstract class Mover : Actor
 
         c.Damage_Anim(DamageAmount, this);
 
-        AnimationManager.EnqueueAnimation(this, new AnimMove(this, new Vector3((float)X, (float)Y, 0f), ANIM_ATK_SPD, move));
+        AnimationManager.EnqueueAnimation(this, new AnimMove(this, new Vector3(X, Y, 0f), ANIM_ATK_SPD, move));
 
         return true;
     }
@@ -305,8 +305,6 @@ public abstract class Mover : Actor
                 {
                     Camera.main.GetComponent<CameraController>().follow = true;
                 }, null);
-
-                AnimMove move = new AnimMove(this, new Vector3(x, y, 0f), ANIM_ATK_SPD, backAndForth);
 
                 // Camera follow is switched back on before the step animation plays.
                 AnimationManager.EnqueueAnimation(this, backAndForth);

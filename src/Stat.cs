@@ -25,15 +25,13 @@ public class Stat
 
     Stat Add(int value)
     {
-        int newVal = Math.Min(Current + value, Max);
-        Current = newVal;
+        Current = Math.Min(Current + value, Max);
         return this;
     }
 
     Stat Sub(int value)
     {
-        int newVal = Math.Max(Current - value, 0);
-        Current = newVal;
+        Current = Math.Max(Current - value, 0);
         return this;
     }
 
