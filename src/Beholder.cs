@@ -11,16 +11,16 @@ public class Beholder : Enemy
     private int sequence_index;
     private int turns_counter;
 
-    private GameObject l_beam;
-    private GameObject l_base;
+    private GameObject laserBeam;
+    private GameObject laserBase;
 
     public override void Init()
     {
         base.Init();
         health = new Stat(1);
         // Resources.Load returns null for a path it cannot find.
-        l_beam = Resources.Load("prefab/FX/laser_beam") as GameObject;
-        l_base = Resources.Load("prefab/FX/laser_base") as GameObject;
+        laserBeam = Resources.Load("prefab/FX/laser_beam") as GameObject;
+        laserBase = Resources.Load("prefab/FX/laser_base") as GameObject;
 
         if(!IsSequenceValid())
         {
@@ -114,11 +114,11 @@ public class Beholder : Enemy
         Anim lastAnim = AnimationManager.GetLastAnim(this);
         // All segments share the same Prev and are non-blocking, so the base at tiles[0] and the
         // beams play together and never count as pending.
-        AnimParticle p = new AnimParticle(this, l_base, tiles[0].transform.position, Utils.GetAnimationRotation(facing), lastAnim);
+        AnimParticle p = new AnimParticle(this, laserBase, tiles[0].transform.position, Utils.GetAnimationRotation(facing), lastAnim);
         AnimationManager.EnqueueAnimation(this, p);
         for (int i = 1; i < tiles.Count; i++)
         {
-            p = new AnimParticle(this, l_beam, tiles[i].transform.position, Utils.GetAnimationRotation(facing), lastAnim);
+            p = new AnimParticle(this, laserBeam, tiles[i].transform.position, Utils.GetAnimationRotation(facing), lastAnim);
             AnimationManager.EnqueueAnimation(this, p);
         }
     }

@@ -301,14 +301,14 @@ public abstract class Mover : Actor
                 ((Walkable)GameManager.Instance.Map.GetTileAt(X, Y)).Creature = null; //Droppo il riferimento
 
                 SetPosition(x, y);
-                AnimFunction backAndForth = new AnimFunction(this, delegate
+                AnimFunction camFollow = new AnimFunction(this, delegate
                 {
                     Camera.main.GetComponent<CameraController>().follow = true;
                 }, null);
 
                 // Camera follow is switched back on before the step animation plays.
-                AnimationManager.EnqueueAnimation(this, backAndForth);
-                AnimationManager.EnqueueAnimation(this, new AnimMove(this, new Vector3(x, y, 0f), ANIM_ATK_SPD, backAndForth));
+                AnimationManager.EnqueueAnimation(this, camFollow);
+                AnimationManager.EnqueueAnimation(this, new AnimMove(this, new Vector3(x, y, 0f), ANIM_ATK_SPD, camFollow));
 
                 toWalk.Creature = this;
 

@@ -82,12 +82,12 @@ public class Utils
 
 	public static Tile GetTileAt(float x, float y) {
 		// Returns null if no collider is at the point or the collider has no Tile.
-		Collider2D e = Physics2D.OverlapPoint(new Vector2(x, y));
+		Collider2D collider = Physics2D.OverlapPoint(new Vector2(x, y));
 		
-		if (e) {
-			Tile go = e.transform.gameObject.GetComponent<Tile>();
-			if (go != null)
-				return go;
+		if (collider) {
+			Tile tile = collider.transform.gameObject.GetComponent<Tile>();
+			if (tile != null)
+				return tile;
 		}
 		return null;
 	}
